@@ -1,7 +1,6 @@
 using System;
 using Microsoft.Win32;
 using Obrotro.GroupPolicy.Accessors;
-using Obrotro.ICA;
 using Xunit;
 
 namespace Obrotro.ICA.Tests
